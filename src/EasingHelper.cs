@@ -52,7 +52,7 @@ namespace TheTraverse
 			}
 
 			//If we didn't pick a valid EaseType then we just use linear interpolation.
-			return MathHelper.Lerp(initialValue, finalValue, time / duration);
+			return MathHelper.Lerp(initialValue, initialValue + finalValue, time / duration);
 		}
 	}
 }

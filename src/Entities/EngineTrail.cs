@@ -77,8 +77,7 @@ namespace TheTraverse.Entities
                 {
                     p.time += (float)time.ElapsedGameTime.TotalSeconds;
                     // Ageing happens here in Draw, so a trail that is updated but never drawn
-                    // never trims. Once a point reaches lifetime the oldest point is cut and the
-                    // rest of this frame's strip is dropped.
+                    // never trims. Once a point reaches lifetime it is cut with every older point.
                     if (p.time >= lifetime) { TrimTrail(p); break; }
 
                     Vector3 forward;
@@ -151,17 +150,14 @@ namespace TheTraverse.Entities
         }
 
         /// <summary>
-        /// Recurses to the oldest point and unlinks it, removing one segment per call.
+        /// Unlinks the point and, by recursing first, every older one, removing one segment each.
         /// </summary>
         private void TrimTrail(TrailPoint p)
         {
-            if (p.next == null)
-            {
-                p.prev.next = null;
-                p.prev = null;
-                segments--;
-            }
-            else TrimTrail(p.next);
+            if (p.next != null) TrimTrail(p.next);
+            p.prev.next = null;
+            p.prev = null;
+            segments--;
         }
     }
 
