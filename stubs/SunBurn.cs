@@ -220,7 +220,7 @@ namespace SynapseGaming.LightingSystem.Rendering
 	{
 		internal readonly BoundingSphere MeshBounds;
 
-		public RenderableMesh(BoundingSphere meshBounds, Matrix meshToObject)
+		internal RenderableMesh(BoundingSphere meshBounds, Matrix meshToObject)
 		{
 			MeshBounds = meshBounds;
 			MeshToObject = meshToObject;
@@ -252,7 +252,7 @@ namespace SynapseGaming.LightingSystem.Rendering
 		public ICollisionMove CollisionMove { get; set; }
 		public List<RenderableMesh> RenderableMeshes { get; private set; }
 		public ComponentCollection Components { get; private set; }
-		public BoundingSphere ObjectBounds { get; private set; }
+		internal BoundingSphere ObjectBounds { get; private set; }
 
 		/// <summary>
 		/// Bounds the meshes where MeshToObject places them.

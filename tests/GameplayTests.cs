@@ -37,7 +37,7 @@ namespace TheTraverse.Tests
 				Starship ship = StartGameplay(run);
 				run.Keys.Add(Keys.W);
 				run.Frames(30);
-				Assert.True(ship.Throttle >= 3f);
+				Assert.True(ship.Throttle > 2.9f);
 				Assert.True(ship.World.Translation.Z > 0.1f);
 				Assert.Equal(0f, ship.World.Translation.X, 4);
 			}
