@@ -97,7 +97,7 @@ namespace Indiefreaks.Xna.Core
 
 		public virtual void Draw(GameTime gameTime)
 		{
-			foreach (Layer layer in layers.ToArray())
+			foreach (Layer layer in layers)
 				if (layer.IsVisible)
 					layer.Draw(gameTime);
 		}

@@ -48,9 +48,10 @@ namespace Indiefreaks.Xna.Rendering.Gui
 				MouseState mouse = screen.Input.KeyboardMouseState.MouseState;
 				bool clicked = mouse.LeftButton == ButtonState.Pressed && !screen.MouseWasDown;
 				screen.MouseWasDown = mouse.LeftButton == ButtonState.Pressed;
-				foreach (Button button in screen.Controls.OfType<Button>().ToArray())
-					if (clicked && new Rectangle(button.X, button.Y, button.Width, button.Height).Contains(mouse.X, mouse.Y))
-						button.OnClicked();
+				if (clicked)
+					foreach (Button button in screen.Controls.OfType<Button>())
+						if (new Rectangle(button.X, button.Y, button.Width, button.Height).Contains(mouse.X, mouse.Y))
+							button.OnClicked();
 			}
 		}
 

@@ -45,7 +45,7 @@ namespace Indiefreaks.Xna.Rendering
 			if (camera == null)
 				return;
 			camera.SceneState.GameTime = gameTime;
-			foreach (SceneObject sceneObject in Application.SunBurn.ObjectManager.Objects.ToArray())
+			foreach (SceneObject sceneObject in Application.SunBurn.ObjectManager.Objects)
 				sceneObject.RenderCustomPass(camera.SceneState);
 		}
 	}
@@ -74,7 +74,6 @@ namespace Indiefreaks.Xna.Rendering.Camera
 		public void Submit(TargetCamera3D camera)
 		{
 			ActiveCamera = camera;
-			camera.Update();
 		}
 
 		public override void Update(GameTime gameTime)

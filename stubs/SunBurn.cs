@@ -218,11 +218,8 @@ namespace SynapseGaming.LightingSystem.Rendering
 	/// </summary>
 	public class RenderableMesh
 	{
-		internal readonly BoundingSphere MeshBounds;
-
-		internal RenderableMesh(BoundingSphere meshBounds, Matrix meshToObject)
+		internal RenderableMesh(Matrix meshToObject)
 		{
-			MeshBounds = meshBounds;
 			MeshToObject = meshToObject;
 		}
 
@@ -242,8 +239,7 @@ namespace SynapseGaming.LightingSystem.Rendering
 			Matrix[] bones = new Matrix[model.Bones.Count];
 			model.CopyAbsoluteBoneTransformsTo(bones);
 			foreach (ModelMesh mesh in model.Meshes)
-				RenderableMeshes.Add(new RenderableMesh(mesh.BoundingSphere, bones[mesh.ParentBone.Index]));
-			CalculateBounds();
+				RenderableMeshes.Add(new RenderableMesh(bones[mesh.ParentBone.Index]));
 		}
 
 		public Matrix World { get; set; }
@@ -252,16 +248,11 @@ namespace SynapseGaming.LightingSystem.Rendering
 		public ICollisionMove CollisionMove { get; set; }
 		public List<RenderableMesh> RenderableMeshes { get; private set; }
 		public ComponentCollection Components { get; private set; }
-		internal BoundingSphere ObjectBounds { get; private set; }
-
 		/// <summary>
-		/// Bounds the meshes where MeshToObject places them.
+		/// Plain stand-in: the engine culls by these bounds, and this stand-in renders and culls no meshes.
 		/// </summary>
 		public void CalculateBounds()
 		{
-			ObjectBounds = new BoundingSphere();
-			foreach (RenderableMesh mesh in RenderableMeshes)
-				ObjectBounds = BoundingSphere.CreateMerged(ObjectBounds, mesh.MeshBounds.Transform(mesh.MeshToObject));
 		}
 
 		public virtual void Update(GameTime gameTime)
