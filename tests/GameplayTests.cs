@@ -30,16 +30,21 @@ namespace TheTraverse.Tests
 		}
 
 		[Fact]
-		public void HoldingWThrottlesUpAndMovesTheShipAlongItsZ()
+		public void HoldingWThrottlesUpToFullAndMovesTheShipAlongItsZ()
 		{
 			using (GameRun run = new GameRun())
 			{
 				Starship ship = StartGameplay(run);
 				run.Keys.Add(Keys.W);
-				run.Frames(30);
-				Assert.True(ship.Throttle > 2.9f);
+				run.Frames(60);
+				Assert.Equal(1f, ship.Throttle);
 				Assert.True(ship.World.Translation.Z > 0.1f);
 				Assert.Equal(0f, ship.World.Translation.X, 4);
+				// S throttles down no further than full reverse.
+				run.Keys.Clear();
+				run.Keys.Add(Keys.S);
+				run.Frames(30);
+				Assert.Equal(-1f, ship.Throttle);
 			}
 		}
 

@@ -87,7 +87,7 @@ namespace TheTraverse.MainMenu
 			// Identification starts only once the title is laid out, so a login cannot arrive
 			// before the screen is ready.
 			sessionManager.BeginPlayerIdentification();
-			sessionManager.PlayerLogin += delegate(object e, IdentifiedPlayerEventArgs p)
+			sessionManager.PlayerLogin += delegate(object source, IdentifiedPlayerEventArgs p)
 				{
 					// Identification ends on the first login, so only one player moves the menu
 					// on.
