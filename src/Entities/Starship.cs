@@ -37,9 +37,12 @@ namespace TheTraverse.Entities
         private EngineTrail[] trails; //There should be one trail per engine in the model's engine set
 
         private float throttle;
+        /// <summary>
+        /// Fraction of MaxThrust, kept between full reverse (-1) and full ahead (1).
+        /// </summary>
         public float Throttle{
             get { return throttle; }
-            set { throttle = value; }
+            set { throttle = MathHelper.Clamp(value, -1f, 1f); }
         }
 
         private float rudder;

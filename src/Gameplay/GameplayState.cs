@@ -98,12 +98,12 @@ namespace TheTraverse.Gameplay
             if (input.Buttons.Back.IsPressed || input.KeyboardMouseState.KeyboardState.IsKeyDown(Keys.Escape))
                 Application.Exit();
 
-            // Use W and S to throttle up/down, between full reverse (-1) and full ahead (1)
+            // Use W and S to throttle up/down
             // Thrust constantly updated with Newtonian physics
             if (input.KeyboardMouseState.KeyboardState.IsKeyDown(Keys.W))
-                playerShip.Throttle = MathHelper.Clamp(playerShip.Throttle + .1f, -1f, 1f);
+                playerShip.Throttle += .1f;
             else if (input.KeyboardMouseState.KeyboardState.IsKeyDown(Keys.S))
-                playerShip.Throttle = MathHelper.Clamp(playerShip.Throttle - .1f, -1f, 1f);
+                playerShip.Throttle -= .1f;
 
             // Use A and D to steer left/right
             if (input.KeyboardMouseState.KeyboardState.IsKeyDown(Keys.A))
