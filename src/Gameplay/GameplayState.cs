@@ -60,7 +60,7 @@ namespace TheTraverse.Gameplay
             playerShipData.name = new System.Text.StringBuilder("Avatar-class Fighter");
             playerShipData.renderModel = Application.ContentManager.Load<Model>("Meshes/Starships/testship");
             // pi/2 radians is a 90 degree turn per second at full rudder.
-            playerShipData.MaxYaw = (float)Math.PI / 2; // 90 degrees in radians per second
+            playerShipData.MaxYaw = MathHelper.PiOver2; // 90 degrees in radians per second
             playerShipData.MaxThrust = 20f;
             playerShipData.Mass = 20f;
             playerShipData.BaseDrag = 0.01f;

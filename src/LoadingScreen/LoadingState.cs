@@ -46,9 +46,9 @@ namespace TheTraverse.LoadingScreen
         public override void Draw(GameTime gameTime)
         {
             // One full turn per second: 2pi radians times the elapsed seconds.
-            swirlRotation += (float)(Math.PI * 2 * gameTime.ElapsedGameTime.TotalSeconds);
+            swirlRotation += MathHelper.TwoPi * (float)gameTime.ElapsedGameTime.TotalSeconds;
             // Wrapping keeps the angle small so float precision does not drift over a long load.
-            if (swirlRotation > 2 * Math.PI)
+            if (swirlRotation > MathHelper.TwoPi)
                 swirlRotation -= MathHelper.TwoPi;
             Application.GraphicsDevice.Clear(Color.Black);
             // Y is halved for the whole batch, so positions and text scale are doubled on Y below

@@ -51,7 +51,7 @@ namespace TheTraverse.GameComponents.Objects
             float amountToRotate = (float)gametime.ElapsedGameTime.TotalSeconds * RotationSpeed;
             // RotationSpeed is in turns per second: speed 1 for 0.5 s gives 0.5 * 2pi = pi
             // radians.
-            float angle = amountToRotate * 2.0f * (float)Math.PI;
+            float angle = amountToRotate * MathHelper.TwoPi;
 
             // Create transform matrix
             Matrix matrix = Matrix.CreateFromAxisAngle(RotationAxis, angle);
